@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Plays the game through the start program's commands, as a player would, and reads what it prints.
+/// The engine's and the game's state is static, so each test starts the game afresh.
+/// </summary>
+public class GameTests
+{
+    public GameTests()
+    {
+        File.WriteAllText("PlayerPrefs.txt", "SoundEffect=True\n");
+        GameGUI.gameOver = false;
+        GameGUI.gameWin = false;
+        PlayerCar_Script.Race = false;
+        CarMain.resetGameData();
+        CoinCollisionDetection.Reset();
+        Program.Boot();
+    }
+
+    private static string Run(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            foreach (string command in commands)
+            {
+                Program.Command(command);
+            }
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    /// <summary>
+    /// Clicks the middle of the button that the last frame drew under that name, on one frame.
+    /// </summary>
+    private static string Click(string button)
+    {
+        Rect rect = Engine.drawn.Last(d => d.kind == "button" && d.name == button).rect;
+        return GameTests.Run(FormattableString.Invariant($"click {rect.x + rect.width / 2} {rect.y + rect.height / 2}"), "wait 0.1");
+    }
+
+    private static int Count(string output, string line)
+    {
+        return output.Split('\n').Count(l => l == line);
+    }
+
+    [Fact]
+    public void LoadingBarFillsThenMainMenuLoadsOnce()
+    {
+        Assert.Contains("texture Health-bar at 384,576 size 307x36", GameTests.Run("wait 2", "show"));
+        Assert.Equal("scene 1 MainMenu\n", GameTests.Run("wait 5"));
+    }
+
+    [Fact]
+    public void Level3CountsDownFrom220TicksAtTheEndAndRestarts()
+    {
+        Assert.Contains("label 03:40 ", GameTests.Run("level 3", "wait 3.5", "show"));
+        Assert.Contains("label 03:39 ", GameTests.Run("wait 1.5", "show"));
+        Assert.DoesNotContain("TickTock", GameTests.Run("wait 212"));
+        string end = GameTests.Run("wait 7", "show");
+        Assert.Equal(5, GameTests.Count(end, "sound TickTock"));
+        Assert.Contains("label 00:00 ", end);
+        Assert.Contains("panel Game_Over ", end);
+        Assert.Contains("scene 3 Level3", GameTests.Click("Restart_N"));
+    }
+
+    [Fact]
+    public void RaceIsSilentUnlessSoundEffectIsExactlyTrue()
+    {
+        File.WriteAllText("PlayerPrefs.txt", "SoundEffect=true\n");
+        Assert.DoesNotContain("sound ", GameTests.Run("level 3", "wait 225"));
+    }
+
+    [Fact]
+    public void PauseByButtonOrEscapeThenResumeRestartAndMenu()
+    {
+        GameTests.Run("level 3", "wait 6");
+        GameTests.Click("pause-n");
+        string paused = GameTests.Run("wait 2", "show");
+        Assert.Contains("panel Paused ", paused);
+        Assert.Contains("label 03:37 ", paused);
+        GameTests.Click("Resume_N");
+        string resumed = GameTests.Run("wait 2", "show");
+        Assert.DoesNotContain("Paused", resumed);
+        Assert.Contains("label 03:35 ", resumed);
+        Assert.Contains("panel Paused ", GameTests.Run("key escape", "wait 0.1", "show"));
+        Assert.Contains("scene 3 Level3", GameTests.Click("Restart_N"));
+        PlayerPrefs.SetInt("Coins", 5);
+        CarMain.coins = 2;
+        GameTests.Run("key escape", "wait 0.1");
+        Assert.Contains("scene 1 MainMenu", GameTests.Click("Home_N"));
+        Assert.Equal(7, PlayerPrefs.GetInt("Coins"));
+    }
+
+    [Fact]
+    public void MoreThanFiveSecondsOnTerrainEndsTheRace()
+    {
+        Assert.DoesNotContain("Game_Over", GameTests.Run("level 2", "enter Terrain", "wait 4.5", "exit Terrain", "wait 1", "enter Terrain", "wait 4.5", "show"));
+        Assert.Contains("panel Game_Over ", GameTests.Run("wait 1", "show"));
+    }
+}
