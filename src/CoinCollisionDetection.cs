@@ -56,7 +56,7 @@ public class CoinCollisionDetection : MonoBehaviour
                     if (!(this.target.position.z < this.transform.position.z - this.gap))
                     {
                         // Collected is static and shared by every coin. After one pickup, no coin
-                        // adds again until Reset or some coin's OnEnable clears the flag.
+                        // adds again until that coin is hidden and DestroyObject calls Reset.
                         if (!CoinCollisionDetection.Collected)
                         {
                             CoinCollisionDetection.Collected = true;
@@ -67,6 +67,7 @@ public class CoinCollisionDetection : MonoBehaviour
                             {
                                 CoinCollisionDetection.anim = true;
                             }
+                            this.StartCoroutine(this.DestroyObject());
                             return;
                         }
                     }
@@ -82,12 +83,13 @@ public class CoinCollisionDetection : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits half a second of scaled time, then hides the coin. It runs only when started as a
-    /// coroutine.
+    /// Started by a pickup: waits half a second of scaled time, hides the coin, then clears the shared
+    /// flags so that the next coin counts.
     /// </summary>
     public virtual IEnumerator DestroyObject()
     {
         yield return new WaitForSeconds(0.5f);
         this.gameObject.SetActive(false);
+        CoinCollisionDetection.Reset();
     }
 }

@@ -110,4 +110,17 @@ public class GameTests
         Assert.DoesNotContain("Game_Over", GameTests.Run("level 2", "enter Terrain", "wait 4.5", "exit Terrain", "wait 1", "enter Terrain", "wait 4.5", "show"));
         Assert.Contains("panel Game_Over ", GameTests.Run("wait 1", "show"));
     }
+
+    [Fact]
+    public void EachCoinCountsOnceAndHidesHalfASecondLater()
+    {
+        Assert.Contains("label 0 at ", GameTests.Run("level 2", "drive 6 0", "wait 1", "drive 0 20", "wait 9", "show"));
+        string first = GameTests.Run("level 2", "drive 0 20", "wait 2.5", "show");
+        Assert.Contains("label 1 at ", first);
+        Assert.Contains("objects: HUD PlayerCar Coin Coin Coin ", first);
+        Assert.Contains("objects: HUD PlayerCar Coin Coin LeadboltAd ", GameTests.Run("wait 0.5", "show"));
+        string end = GameTests.Run("wait 6", "show");
+        Assert.Contains("label 3 at ", end);
+        Assert.Contains("objects: HUD PlayerCar LeadboltAd ", end);
+    }
 }
