@@ -226,6 +226,11 @@ namespace UnityEngine
         {
             get { return this.gameObject.GetComponent<Collider>(); }
         }
+
+        public Rigidbody rigidbody
+        {
+            get { return this.gameObject.GetComponent<Rigidbody>(); }
+        }
     }
 
     /// <summary>

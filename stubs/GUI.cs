@@ -206,6 +206,11 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public float magnitude
+        {
+            get { return (float)System.Math.Sqrt(this.x * this.x + this.y * this.y + this.z * this.z); }
+        }
+
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

@@ -123,4 +123,31 @@ public class GameTests
         Assert.Contains("label 3 at ", end);
         Assert.Contains("objects: HUD PlayerCar LeadboltAd ", end);
     }
+
+    [Fact]
+    public void SpeedGaugeFollowsTheCarBody()
+    {
+        string fast = GameTests.Run("level 2", "drive 0 30", "wait 3", "show");
+        Assert.Contains("label 99 kmh ", fast);
+        Assert.Contains("texture SpeedNeddle at 127,267 size 12x97 rotated -20", fast);
+        Assert.Contains("texture SpeedNeddle at 127,267 size 12x97 rotated -100", GameTests.Run("drive 0 10", "wait 1", "show"));
+    }
+
+    [Fact]
+    public void FinishWinsTheRaceAndTheLevelCompletePanelMovesOn()
+    {
+        PlayerPrefs.SetInt("HighestLevelAchieved", 1);
+        Assert.Contains("panel Level-Complete ", GameTests.Run("level 2", "enter Finish", "wait 0.1", "show"));
+        Assert.Equal(0, Time.timeScale);
+        Assert.Contains("scene 3 Level3", GameTests.Click("Next_N"));
+        Assert.Equal(2, PlayerPrefs.GetInt("HighestLevelAchieved"));
+        GameTests.Run("level 6", "enter Finish", "wait 0.1");
+        Assert.Contains("scene 1 MainMenu", GameTests.Click("Next_N"));
+        GameTests.Run("level 6", "enter Finish", "wait 0.1");
+        Assert.Contains("scene 6 Level6", GameTests.Click("Restart_N"));
+        CarMain.coins = 2;
+        GameTests.Run("enter Finish", "wait 0.1");
+        Assert.Contains("scene 1 MainMenu", GameTests.Click("Home_N"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Coins"));
+    }
 }
