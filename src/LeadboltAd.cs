@@ -9,6 +9,7 @@ public class LeadboltAd : MonoBehaviour
 {
     public virtual void Start()
     {
+        LeadboltAd.loadDisplayAd();
     }
 
     public virtual void Update()

@@ -150,4 +150,14 @@ public class GameTests
         Assert.Contains("scene 1 MainMenu", GameTests.Click("Home_N"));
         Assert.Equal(2, PlayerPrefs.GetInt("Coins"));
     }
+
+    [Fact]
+    public void LeadboltDisplayAdLoadsOnceAndAgainWhenAModuleFails()
+    {
+        string ad = "Leadbolt: init section YOUR_LEADBOLT_SECTION_ID, type display\nLeadbolt: ad loaded to cache\nLeadbolt: ad loaded\n";
+        string race = GameTests.Run("level 2", "wait 2");
+        Assert.Contains(ad, race);
+        Assert.Equal(1, GameTests.Count(race, "Leadbolt: ad loaded"));
+        Assert.Equal(ad, GameTests.Run("send LeadboltAd onModuleFailedEvent"));
+    }
 }
