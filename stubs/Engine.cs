@@ -47,12 +47,12 @@ namespace UnityEngine
             Time.deltaTime = 0.1f * Time.timeScale;
             Engine.clock += Time.deltaTime;
             Engine.sinceLoad += Time.deltaTime;
-            foreach (MonoBehaviour behaviour in Engine.Behaviours().Where(b => !b.started))
+            foreach (MonoBehaviour behaviour in Engine.Components<MonoBehaviour>().Where(b => !b.started))
             {
                 behaviour.started = true;
                 Engine.Send(behaviour, "Start");
             }
-            foreach (Rigidbody body in Engine.objects.Where(o => o.active).SelectMany(o => o.components).OfType<Rigidbody>())
+            foreach (Rigidbody body in Engine.Components<Rigidbody>())
             {
                 body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
             }
@@ -111,14 +111,14 @@ namespace UnityEngine
             }
         }
 
-        private static MonoBehaviour[] Behaviours()
+        private static T[] Components<T>()
         {
-            return Engine.objects.Where(o => o.active).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
+            return Engine.objects.Where(o => o.active).SelectMany(o => o.components).OfType<T>().ToArray();
         }
 
         private static void Broadcast(string message)
         {
-            foreach (MonoBehaviour behaviour in Engine.Behaviours())
+            foreach (MonoBehaviour behaviour in Engine.Components<MonoBehaviour>())
             {
                 if (behaviour.gameObject.active)
                 {
