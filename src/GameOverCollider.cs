@@ -21,13 +21,12 @@ public class GameOverCollider : MonoBehaviour
 
     public virtual void Update()
     {
-        bool flag = true;
-        if (this.triggeron == flag)
+        if (this.triggeron)
         {
-            this.daltaTime = Time.deltaTime + this.daltaTime;
+            this.daltaTime += Time.deltaTime;
             MonoBehaviour.print("Delta Time = " + this.daltaTime);
-            // The limit is the literal 5, counted in scaled seconds.
-            if (this.daltaTime > 5)
+            // The limit is counted in scaled seconds.
+            if (this.daltaTime > this.gameOverTime)
             {
                 GameGUI.gameOver = true;
                 Time.timeScale = 0;
