@@ -161,7 +161,7 @@ public class GameGUI : MonoBehaviour
         TempuratureMeter = Resources.Load("TempuratureMeter") as Texture2D;
         BoostNormal = Resources.Load("boost_n") as Texture2D;
         BoostHover = Resources.Load("boost_h") as Texture2D;
-        BoostTexture = BoostNormal as Texture2D;
+        BoostTexture = BoostNormal;
         // The boost rect is sized from screen height only, so it stays square on any aspect ratio.
         BoostPos = new Rect(Screen.width * 0.786f, Screen.height * 0.12f, Screen.height * 0.180f, Screen.height * 0.180f);
         BoostPosVoctor = new Vector2(Screen.width * 0.062f, Screen.height * 0.423f);
@@ -216,7 +216,7 @@ public class GameGUI : MonoBehaviour
         if (Time.timeSinceLevelLoad > 4 && Time.timeSinceLevelLoad < 5)
         {
             PlayerCar_Script.Race = true;
-            if (soundEngine == true)
+            if (soundEngine)
             {
                 audio.clip = aacerelationSound;
                 audio.PlayOneShot(aacerelationSound);
@@ -225,7 +225,7 @@ public class GameGUI : MonoBehaviour
         // While racing, elapsed time excludes the first 3 seconds. Once gameOverCounter is
         // non-zero, guiTime falls to about zero, so the remaining time jumps back up and the
         // time-out branch below does not fire again.
-        if (PlayerCar_Script.Race == true && gameOverCounter == 0)
+        if (PlayerCar_Script.Race && gameOverCounter == 0)
         {
             guiTime = Time.time - startTime - 3;
         }
@@ -274,7 +274,7 @@ public class GameGUI : MonoBehaviour
         Vector2 pivot = new Vector2(0.5f * height, 0.5f * height);
         // Needle angle is SpeedMS*4 - 140 degrees: 0 points to -140 degrees, and SpeedMS 35 points
         // straight up.
-        GUIUtility.RotateAroundPivot(((CarMain.SpeedMS * 4) - 140), pivot);
+        GUIUtility.RotateAroundPivot(CarMain.SpeedMS * 4 - 140, pivot);
         Matrix4x4 matrix = GUI.matrix;
         GUI.DrawTexture(rect2, SpeedMeterNeedle);
         GUI.matrix = matrix;
