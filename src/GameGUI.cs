@@ -56,11 +56,11 @@ public class GameGUI : MonoBehaviour
     private float roundedRestSeconds;
     private float roundedRestSecond;
     private double time;
-    private float temp;
+    private float lastUpdateTime;
     private float PauseStrt;
-    private float PauseEnd;
+    private float PauseTotal;
     private AudioClip TimeAlart;
-    private int LevelName;
+    private int LevelIndex;
     public GUIStyle PauseStyle;
     public GUIStyle PauseBGStyle;
     public GUIStyle GameOverBGStyle;
@@ -126,24 +126,24 @@ public class GameGUI : MonoBehaviour
         TimeStyle.alignment = TextAnchor.MiddleCenter;
         // The time limit is picked by build scene index; indices with no matching branch keep the
         // default.
-        LevelName = Application.loadedLevel;
-        if (LevelName == 3)
+        LevelIndex = Application.loadedLevel;
+        if (LevelIndex == 3)
         {
             countDownSeconds = 220;
         }
-        else if (LevelName == 4)
+        else if (LevelIndex == 4)
         {
             countDownSeconds = 270;
         }
-        else if (LevelName == 5)
+        else if (LevelIndex == 5)
         {
             countDownSeconds = 530;
         }
-        else if (LevelName == 6)
+        else if (LevelIndex == 6)
         {
             countDownSeconds = 340;
         }
-        else if (LevelName == 6)
+        else if (LevelIndex == 6)
         {
             countDownSeconds = 360;
         }
@@ -197,7 +197,7 @@ public class GameGUI : MonoBehaviour
             PauseStrt = Time.time;
         }
         // Holds the time of the latest Update, so OnGUI's fallback guiTime below is close to zero.
-        temp = Time.time;
+        lastUpdateTime = Time.time;
     }
 
     /// <summary>
@@ -231,11 +231,11 @@ public class GameGUI : MonoBehaviour
         }
         else
         {
-            guiTime = Time.time - temp;
+            guiTime = Time.time - lastUpdateTime;
         }
-        // PauseEnd adds back the Time.time gaps between pause and resume. Example: limit 300, 64 s
+        // PauseTotal adds back the Time.time gaps between pause and resume. Example: limit 300, 64 s
         // after start, no pauses: 300 - (64 - 3) = 239 s, shown as 03:59.
-        restSeconds = countDownSeconds - guiTime + PauseEnd;
+        restSeconds = countDownSeconds - guiTime + PauseTotal;
         // Rounding up keeps 00:01 on screen until the time is gone; 0.2 s left still shows 00:01.
         roundedRestSeconds = Mathf.CeilToInt(restSeconds);
         // The display stays frozen while paused or after game over.
@@ -264,19 +264,19 @@ public class GameGUI : MonoBehaviour
         }
         GUI.Label(new Rect(Screen.width * 0.830f, Screen.height * 0.19f, Screen.height * 0.25f, Screen.height * 0.083f), string.Format("{0:00}:{1:00}", displayMinutes, displaySeconds), TimeStyle);
         GUI.Label(new Rect(Screen.width * 0.040f, Screen.height * 0.050f, Screen.height * 0.25f, Screen.height * 0.1f), string.Empty + CarMain.coins, TimeStyle);
-        Rect position = new Rect(0.02f * Screen.width, 0.35f * Screen.height, 0.3f * Screen.height, 0.3f * Screen.height);
-        GUI.BeginGroup(position);
-        float width = position.width;
-        float height = position.height;
-        Rect position2 = new Rect(0, 0, height, height);
-        GUI.DrawTexture(position2, SpeedOMeter);
-        Rect rect2 = new Rect(0.5f * width - 0.06f * height * 0.5f, 0.5f * height - 0.43f * height, 0.06f * height, 0.45f * height);
+        Rect gaugeRect = new Rect(0.02f * Screen.width, 0.35f * Screen.height, 0.3f * Screen.height, 0.3f * Screen.height);
+        GUI.BeginGroup(gaugeRect);
+        float width = gaugeRect.width;
+        float height = gaugeRect.height;
+        Rect dialRect = new Rect(0, 0, height, height);
+        GUI.DrawTexture(dialRect, SpeedOMeter);
+        Rect needleRect = new Rect(0.5f * width - 0.06f * height * 0.5f, 0.5f * height - 0.43f * height, 0.06f * height, 0.45f * height);
         Vector2 pivot = new Vector2(0.5f * height, 0.5f * height);
         // Needle angle is SpeedMS*4 - 140 degrees: 0 points to -140 degrees, and SpeedMS 35 points
         // straight up.
         GUIUtility.RotateAroundPivot(CarMain.SpeedMS * 4 - 140, pivot);
         Matrix4x4 matrix = GUI.matrix;
-        GUI.DrawTexture(rect2, SpeedMeterNeedle);
+        GUI.DrawTexture(needleRect, SpeedMeterNeedle);
         GUI.matrix = matrix;
         GUI.EndGroup();
         // Clears the rotation so it does not tilt the controls drawn after the gauge.
@@ -306,7 +306,7 @@ public class GameGUI : MonoBehaviour
                 Time.timeScale = 1;
                 PlayerCar_Script.Race = true;
                 // Adds this pause's Time.time gap to the running total used by the countdown.
-                PauseEnd = Time.time - PauseStrt + PauseEnd;
+                PauseTotal += Time.time - PauseStrt;
             }
 
             if (GUI.Button(new Rect(Screen.width * 0.325f, Screen.height * 0.54f, Screen.height * 0.673f, Screen.height * 0.100f), string.Empty, RestartStyle))
@@ -385,12 +385,12 @@ public class GameGUI : MonoBehaviour
                 }
                 print(PlayerPrefs.GetInt("HighestLevelAchieved"));
                 gameWin = false;
-                int num = Application.loadedLevel;
+                int level = Application.loadedLevel;
                 // Scene indices below 6 go on to the next index; 6 and above return to the main
                 // menu.
-                if (num < 6)
+                if (level < 6)
                 {
-                    Application.LoadLevel(num + 1);
+                    Application.LoadLevel(level + 1);
                 }
                 else
                 {

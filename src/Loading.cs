@@ -13,7 +13,7 @@ public class Loading : MonoBehaviour
     private float progress;
     private Vector2 pos;
     private Vector2 size;
-    private bool ProgressTime;
+    private bool loadRequested;
 
     public Loading()
     {
@@ -57,10 +57,10 @@ public class Loading : MonoBehaviour
         GUI.DrawTexture(new Rect(pos.x, pos.y, size.x, size.y), progressBarEmpty);
         GUI.DrawTexture(new Rect(pos.x, pos.y, size.x * Mathf.Clamp01(progress), size.y), progressBarFull);
         // The flag makes sure LoadLevel is requested only once across repeated OnGUI calls.
-        if (progress > 1 && !ProgressTime)
+        if (progress > 1 && !loadRequested)
         {
             Application.LoadLevel(1);
-            ProgressTime = true;
+            loadRequested = true;
         }
     }
 }
