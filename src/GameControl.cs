@@ -35,6 +35,6 @@ public class GameControl
 
     public virtual void AddScore(int points)
     {
-        this.score = this.score + points;
+        this.score += points;
     }
 }
