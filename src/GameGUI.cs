@@ -212,7 +212,7 @@ public class GameGUI : MonoBehaviour
         }
 
         // The race starts between 4 and 5 seconds after load; this check holds on every OnGUI call
-        // during that second, not just once.
+        // during that second, so soundEngine lets the acceleration sound play only once.
         if (Time.timeSinceLevelLoad > 4 && Time.timeSinceLevelLoad < 5)
         {
             PlayerCar_Script.Race = true;
@@ -220,6 +220,7 @@ public class GameGUI : MonoBehaviour
             {
                 audio.clip = aacerelationSound;
                 audio.PlayOneShot(aacerelationSound);
+                soundEngine = false;
             }
         }
         // While racing, elapsed time excludes the first 3 seconds. Once gameOverCounter is
@@ -365,21 +366,21 @@ public class GameGUI : MonoBehaviour
             {
                 audio.PlayOneShot(clicksound);
                 print(PlayerPrefs.GetInt("HighestLevelAchieved"));
-                // Raises the stored highest level by one, up to 5, whatever level was just won;
-                // values outside 1 to 4 are left as they are.
-                if (PlayerPrefs.GetInt("HighestLevelAchieved") == 1)
+                // Raises the stored highest level by one, up to 5, only when the level just won
+                // (scene index less one) is that highest level; other values are left as they are.
+                if (PlayerPrefs.GetInt("HighestLevelAchieved") == 1 && Application.loadedLevel == 2)
                 {
                     PlayerPrefs.SetInt("HighestLevelAchieved", 2);
                 }
-                else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 2)
+                else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 2 && Application.loadedLevel == 3)
                 {
                     PlayerPrefs.SetInt("HighestLevelAchieved", 3);
                 }
-                else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 3)
+                else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 3 && Application.loadedLevel == 4)
                 {
                     PlayerPrefs.SetInt("HighestLevelAchieved", 4);
                 }
-                else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 4)
+                else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 4 && Application.loadedLevel == 5)
                 {
                     PlayerPrefs.SetInt("HighestLevelAchieved", 5);
                 }

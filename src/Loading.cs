@@ -15,17 +15,13 @@ public class Loading : MonoBehaviour
     private Vector2 size;
     private bool loadRequested;
 
-    public Loading()
-    {
-        // Fixed from the screen size when the component is created. The bar is centred: 0.3 +
-        // 0.4/2 = 0.5 of the width.
-        pos = new Vector2(Screen.width * 0.3f, Screen.height * 0.8f);
-        size = new Vector2(Screen.width * 0.4f, Screen.height * 0.05f);
-    }
-
     public virtual void Awake()
     {
         Time.timeScale = 1;
+        // Fixed from the screen size when the component wakes. The bar is centred: 0.3 + 0.4/2 =
+        // 0.5 of the width.
+        pos = new Vector2(Screen.width * 0.3f, Screen.height * 0.8f);
+        size = new Vector2(Screen.width * 0.4f, Screen.height * 0.05f);
     }
 
     public virtual void Start()
@@ -46,9 +42,8 @@ public class Loading : MonoBehaviour
 
     public virtual void Update()
     {
-        // Time.time counts from game start, so the bar fills after about 3.33 s of total play
-        // time. A later visit loads almost at once.
-        progress = Time.time * 0.3f;
+        // Counts from this scene's load, so the bar fills after about 3.33 s on every visit.
+        progress = Time.timeSinceLevelLoad * 0.3f;
     }
 
     public virtual void OnGUI()

@@ -86,7 +86,7 @@ public class GameTests
     [Fact]
     public void PauseByButtonOrEscapeThenResumeRestartAndMenu()
     {
-        GameTests.Run("level 3", "wait 6");
+        Assert.Equal(1, GameTests.Count(GameTests.Run("level 3", "wait 6"), "sound EngineIdle"));
         GameTests.Click("pause-n");
         string paused = GameTests.Run("wait 2", "show");
         Assert.Contains("panel Paused ", paused);
@@ -140,6 +140,9 @@ public class GameTests
         Assert.Contains("panel Level-Complete ", GameTests.Run("level 2", "enter Finish", "wait 0.1", "show"));
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("scene 3 Level3", GameTests.Click("Next_N"));
+        Assert.Equal(2, PlayerPrefs.GetInt("HighestLevelAchieved"));
+        GameTests.Run("level 2", "enter Finish", "wait 0.1");
+        GameTests.Click("Next_N");
         Assert.Equal(2, PlayerPrefs.GetInt("HighestLevelAchieved"));
         GameTests.Run("level 6", "enter Finish", "wait 0.1");
         Assert.Contains("scene 1 MainMenu", GameTests.Click("Next_N"));
